@@ -67,22 +67,22 @@ namespace HWIDDumper
 
         static string GetHardwareID()
         {
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Processor");
-            ManagementObjectCollection collection = searcher.Get();
+            ManagementObjectSearcher processorSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Processor");
+            ManagementObjectCollection processorCollection = processorSearcher.Get();
             string cpuInfo = null;
 
-            foreach (ManagementObject managementObject in collection)
+            foreach (ManagementObject managementObject in processorCollection)
             {
                 // When more than one processor is returned, each pass overwrites cpuInfo, so only
                 // the last processor counts.
                 cpuInfo = managementObject["ProcessorType"].ToString() + managementObject["ProcessorId"].ToString();
             }
 
-            ManagementObjectSearcher searcher1 = new ManagementObjectSearcher("SELECT * FROM Win32_BIOS");
-            ManagementObjectCollection collection1 = searcher1.Get();
+            ManagementObjectSearcher biosSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_BIOS");
+            ManagementObjectCollection biosCollection = biosSearcher.Get();
             string biosInfo = null;
 
-            foreach (ManagementObject biosObject in collection1)
+            foreach (ManagementObject biosObject in biosCollection)
             {
                 // Only the last BIOS entry counts, because each pass overwrites biosInfo.
                 biosInfo = biosObject["Manufacturer"].ToString() + biosObject["Version"].ToString();
